@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Runner.InGame.BlockedStages
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class BlockCombiner
+    {
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+namespace Runner
+{
+    /// <summary>
+    /// Registry of objects by key. A later marker with the same key replaces the earlier one.
+    /// </summary>
+    public class Marker : MonoBehaviour
+    {
+        [SerializeField]
+        string m_key;
+
+        static Dictionary<string, Marker> s_markers = new Dictionary<string, Marker>();
+
+        void Awake()
+        {
+            s_markers[m_key] = this;
+        }
+
+        void OnDestroy()
+        {
+            // Removes the key even if another marker has since replaced this one under it.
+            s_markers.Remove(m_key);
+        }
+
+        public static Marker Find(string key)
+        {
+            if (s_markers.ContainsKey(key))
+            {
+                return s_markers[key];
+            }
+            // Returns null for unknown keys.
+            return null;
+        }
+    }
+
+}

@@ -1,0 +1,18 @@
+namespace Runner {
+    public abstract class Singleton<T> where T : class, new ()
+    {
+        static T instance;
+
+        /// <summary>
+        /// Created lazily on first use; there is no locking, so first access is meant for one
+        /// thread.
+        /// </summary>
+        public static T GetInstance()
+        {
+            if (instance == null) {
+                instance = new T();
+            }
+            return instance;
+        }
+    }
+}
