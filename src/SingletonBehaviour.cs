@@ -4,6 +4,8 @@ public abstract class SingletonBehaviour<T> : MonoBehaviour where T : SingletonB
 {
     static T instance;
 
+    public static T Instance { get { return GetInstance(); } }
+
     /// <summary>
     /// The found object is cached; after it is destroyed, Unity's null check makes the next call
     /// search again.

@@ -7,6 +7,6 @@ public class UIGameOver : UIRetryMenuBase {
     void SetTimeup(bool flag)
     {
         // True shows the time-up message; false shows the defeat message.
-        m_Header.text = App.UI.GetGameMessage(flag ? Message.Game_msg.GM_IN_THE_VILLAGE_TIMEOUT : Message.Game_msg.GM_IN_THE_VILLAGE_GAMEOVER);
+        m_Header.text = App.UI.GetGameMessage(flag ? Message.Game_msg.TIME_UP : Message.Game_msg.GAME_OVER);
     }
 }

@@ -408,7 +408,7 @@ public class UIResultClear : UIRetryMenuBase
         }
      
         // ステージクリア・ステージ失敗表示設定
-        m_StageClear.text = App.UI.GetGameMessage( ( result.cleared ) ? Message.Game_msg.CLEAR : Message.Game_msg.FAILURE );
+        m_StageClear.text = App.UI.GetGameMessage( ( result.cleared ) ? Message.Game_msg.STAGE_CLEAR : Message.Game_msg.STAGE_FAILED );
 
 
         // ランク表示

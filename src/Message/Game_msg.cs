@@ -188,6 +188,10 @@ namespace Message
 		REVIEW_MESSAGE,
 		//通信中
 		CONNECTING,
+		//キャラクター解放
+		UNLOCK_CHARACTER,
+		//フレンジーモード
+		CHECK_FRENZY_MODE,
 		
 		/// <summary>
 		/// MAX_NUM equals the count of keys before it and works as a table size, not as a message.

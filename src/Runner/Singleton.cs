@@ -3,6 +3,8 @@ namespace Runner {
     {
         static T instance;
 
+        public static T Instance { get { return GetInstance(); } }
+
         /// <summary>
         /// Created lazily on first use; there is no locking, so first access is meant for one
         /// thread.

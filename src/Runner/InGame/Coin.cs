@@ -46,7 +46,7 @@ namespace Runner.InGame
 
         public override bool InvokeImpl(Component obj, RaycastHit hit)
         {
-            var runner = obj as Player;
+            var runner = obj as BlockedStages.Player;
             // Only a Player collects. Returning true marks this coin as used in StageGimmick.
             if (runner)
             {

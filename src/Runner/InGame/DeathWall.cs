@@ -30,9 +30,9 @@ namespace Runner.InGame
 
         public override bool InvokeImpl(Component obj, RaycastHit hit)
         {
-            if (obj is Player)
+            if (obj is BlockedStages.Player)
             {
-				var runner = obj as Player;
+				var runner = obj as BlockedStages.Player;
                 var result = runner.Hit(DeathInfo.Wall(hit.point, hit.normal, m_heavy));
 				GameEventManager.Emit(GameEvent.DeathWall);
 

@@ -134,7 +134,7 @@ namespace Runner.InGame
             {
                 if (m_goaled)
                 {
-                    if (m_stage.missionType == StageMaster.MissionType.Time)
+                    if (m_stage.missionType == StageMaster.MissionType.ClearStage)
                     {
                         return m_stage.missionParam > m_fixedTime;
                     }

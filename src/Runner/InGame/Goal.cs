@@ -11,7 +11,7 @@ namespace Runner.InGame
     {
 		public override bool InvokeImpl(Component obj, RaycastHit hit)
 		{
-			if (obj is Player)
+			if (obj is BlockedStages.Player)
 			{
 				GameEventManager.Emit(GameEvent.Goal, false);
 				return true;

@@ -11,9 +11,9 @@ namespace Runner.InGame
     {
 		public override bool InvokeImpl(Component obj, RaycastHit hit)
 		{
-			if (obj is Player)
+			if (obj is BlockedStages.Player)
 			{
-				var runner = obj as Player;
+				var runner = obj as BlockedStages.Player;
 				runner.Goal();
 				return true;
 			}

@@ -15,9 +15,9 @@ namespace Runner.InGame
 
         public override bool InvokeImpl(Component obj, RaycastHit hit)
         {
-			if (obj is Player)
+			if (obj is BlockedStages.Player)
 			{
-				(obj as Player).permitLaneChange = m_flag;
+				(obj as BlockedStages.Player).permitLaneChange = m_flag;
 				return true;
 			}
 			return false;

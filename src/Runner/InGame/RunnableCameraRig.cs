@@ -34,10 +34,10 @@ namespace Runner.InGame
 			switch (type)
 			{
 				case FollowingType.Player:
-					return Player.self.runner.actualTransform;
+					return BlockedStages.Player.self.runner.actualTransform;
 
 				case FollowingType.PlayerCharacter:
-					return Player.self.characterModel;
+					return BlockedStages.Player.self.characterModel;
 
 				case FollowingType.Boss:
 					return Boss.currentBoss.transform;
@@ -51,7 +51,7 @@ namespace Runner.InGame
 		{
 			get
 			{
-				return Player.self.characterModel;
+				return BlockedStages.Player.self.characterModel;
 			}
 		}
 
@@ -59,7 +59,7 @@ namespace Runner.InGame
 		{
 			get
 			{
-				return Player.self.runner.actualTransform;
+				return BlockedStages.Player.self.runner.actualTransform;
 			}
 		}
 		/// <summary>

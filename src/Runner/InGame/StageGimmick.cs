@@ -14,7 +14,7 @@ namespace Runner.InGame
 		public override bool InvokeImpl(Component obj, RaycastHit hit)
 		{
 			// is caught in player?
-			if(obj is Player)
+			if(obj is BlockedStages.Player)
 			{
 				if (string.IsNullOrEmpty(m_clipName))
 				{
@@ -43,9 +43,9 @@ namespace Runner.InGame
         public override bool InvokeImpl(Component obj, RaycastHit hit)
         {
             // get boosterd by player?
-            if (obj is Player)
+            if (obj is BlockedStages.Player)
             {
-                (obj as Player).Boost(2.5f);
+                (obj as BlockedStages.Player).Boost(2.5f);
                 m_model.SetActive(false);
 
                 return true;
@@ -82,7 +82,7 @@ namespace Runner.InGame
 
 		public override bool InvokeImpl(Component obj, RaycastHit hit)
 		{
-			if (obj is Player)
+			if (obj is BlockedStages.Player)
 			{
 				GameCamera.GetInstance().Blend(m_target);
 			}
@@ -95,7 +95,7 @@ namespace Runner.InGame
 	{
 		public override bool InvokeImpl(Component obj, RaycastHit hit)
 		{
-			if (obj is Player)
+			if (obj is BlockedStages.Player)
 			{
 				GameCamera.GetInstance().ResetRig();
 			}

@@ -7,9 +7,9 @@ namespace Runner.InGame
     {
         public override bool InvokeImpl(Component obj, RaycastHit hit)
         {
-			if(obj is Player)
+			if(obj is BlockedStages.Player)
 			{
-				var runner = obj as Player;
+				var runner = obj as BlockedStages.Player;
 				runner.StartTrickInput();
 				return true;
 			}

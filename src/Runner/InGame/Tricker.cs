@@ -60,9 +60,9 @@ namespace Runner.InGame
 
         public override bool InvokeImpl(Component obj, RaycastHit hit)
         {
-			if (obj is Player)
+			if (obj is BlockedStages.Player)
 			{
-				var runner = obj as Player;
+				var runner = obj as BlockedStages.Player;
 				// Left and Right still count as invoked but do nothing here.
 				if(m_type == Type.Normal)
 				{

@@ -22,6 +22,7 @@ namespace Runner.Models
             ClearStage,
             Trick,
             Boss,
+            Survival,
         }
 
         [SerializeField] float m_missionParam;

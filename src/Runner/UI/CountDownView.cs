@@ -9,7 +9,7 @@ public class CountDownView : View<CountDownViewModel>
 
     protected override void ShowImpl(CountDownViewModel model)
     {
-        this.model = model;
+        this.m_model = model;
     }
     protected override void DismissImpl()
     {

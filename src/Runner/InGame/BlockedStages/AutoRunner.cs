@@ -79,7 +79,7 @@ namespace Runner.InGame.BlockedStages{
 	    void OnGround(LaneBase lane) {
 	        m_currentLane = lane;
 
-            if (lane.type == LaneBase.LaneType.Run) {
+            if (lane.type == LaneBase.Type.Running) {
                 m_animator.Run();
             } else {
                 m_animator.Skate();

@@ -288,7 +288,7 @@ namespace Runner.InGame.BlockedStages
 			return StartCoroutine(_WaitForVerticalUp(pos));
 		}
 
-		public Coroutine WaitForVerticalDown(float pos){
+		public Coroutine WaitForVerticalDown(float pos = 0.0f){
 			return StartCoroutine(_WaitForVerticalDown(pos));
 		}
 

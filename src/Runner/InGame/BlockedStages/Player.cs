@@ -341,7 +341,7 @@ namespace Runner.InGame.BlockedStages
 						runner.permitJump = true;
 						m_currentLane = lane;
 
-						if (lane.type == LaneBase.Type.Straight)
+						if (lane.type == LaneBase.Type.Running)
 						{
 								if (!m_sliding)
 										m_animator.Run ();
@@ -386,7 +386,7 @@ namespace Runner.InGame.BlockedStages
 						m_currentLane = null;
 
 						if(m_jumpCount > 1) m_animator.Jump(input, true);
-						else m_animator.Jump(input);
+						else m_animator.Jump(input, false);
 				}
 
 				void WeakFreeTrick()
@@ -431,7 +431,7 @@ namespace Runner.InGame.BlockedStages
 					// handling.
 					if(horizontalTrick.OnInput(input)) return;
 
-					if(input == FlickInput.Type.Down && m_currentLane != null && m_currentLane.type == LaneBase.Type.Straight)
+					if(input == FlickInput.Type.Down && m_currentLane != null && m_currentLane.type == LaneBase.Type.Running)
 					{
 							// Restarts the slide so a repeated swipe down resets its one second
 							// timer.
@@ -496,7 +496,7 @@ namespace Runner.InGame.BlockedStages
 							}
 						}));
 						
-						if (m_currentLane != null && m_currentLane.type == LaneBase.Type.Straight)
+						if (m_currentLane != null && m_currentLane.type == LaneBase.Type.Running)
 						{
 								m_animator.Run();
 						}
@@ -700,7 +700,7 @@ namespace Runner.InGame.BlockedStages
 				void OnDestroy()
 				{
 						AudioSystem.GetInstance().StopSE("GRIND");
-						AudioSystem.GetInstance().StopSE("ROLLER_A");
+						AudioSystem.GetInstance().StopSE("ROLLER_B");
 						// Unsubscribes from the static event so a destroyed player is not called.
 						GameEventManager.OnEvent -= OnEvent;
 				}
