@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// アプリ全体の管理. Lives on "Common" with the GameController, SoundManager and RankingController.
+/// アプリ全体の管理. Lives on "Common" with the SoundManager and RankingController; the
+/// GameController sits on its own object below, since the states send it messages.
 /// </summary>
 public class ApplicationManager : MonoBehaviour
 {
@@ -42,7 +43,7 @@ public class ApplicationManager : MonoBehaviour
 		return m_UI;
 	}}
 
-	public GameController GameControl { get { return GetComponent<GameController>(); } }
+	public GameController GameControl { get { return GetComponentInChildren<GameController>(); } }
 
 	public SoundManager Sound { get { return GetComponent<SoundManager>(); } }
 

@@ -26,6 +26,7 @@ public class UIHowTo : UIController {
     protected override void OnEnter()
     {
         //	親生成
+        m_index = 0;
         m_root = new GameObject("root");
         m_root.transform.parent = transform;
         m_root.transform.localPosition = Vector3.back * 3;

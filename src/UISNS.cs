@@ -35,6 +35,8 @@ public class UISNS : UIController
 
 	void OnPushGooglePlus()
 	{
+		// The Google+ panel only stays open once signed in.
+		if( !Native.isConnectedGooglePlus() ) Native.signInGooglePlus();
 		Close();
 		App.UI.GooglePlus.ResultMode = m_ResultMode;
 		App.UI.GooglePlus.Open();

@@ -10,12 +10,14 @@ namespace Game.Tests
 	/// </summary>
 	static class Play
 	{
-		public static readonly GameServer Server = new GameServer();
+		public static GameServer Server;
 
 		/// <summary>A first launch on a new phone.</summary>
 		public static void Install(string status)
 		{
 			Engine.PrefsFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			if (Server != null) Server.Dispose();
+			Server = new GameServer();
 			Launch(status);
 		}
 
@@ -43,6 +45,10 @@ namespace Game.Tests
 		{
 			Program.Run(command);
 		}
+
+		public static GameObject Find(string path) { return GameObject.Find(path); }
+
+		public static string Label(Component row, string name) { return row.transform.Find(name).GetComponent<UILabel>().text; }
 
 		public static ApplicationManager.STATE State { get { return App.State.CurrentStateNo; } }
 
