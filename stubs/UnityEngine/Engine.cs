@@ -33,6 +33,9 @@ namespace UnityEngine
 		public static SystemLanguage Language = SystemLanguage.English;
 		internal static bool BuildingAsset;
 
+		static readonly HashSet<string> s_seen = new HashSet<string>();
+		internal static bool FirstTime(string text) { return s_seen.Add(text); }
+
 		public static void Print(string line)
 		{
 			s_output.Add(line);
@@ -49,7 +52,7 @@ namespace UnityEngine
 				foreach (Component c in go.m_components) c.m_destroyed = true;
 			}
 			s_objects.Clear(); s_destroyQueue.Clear(); s_invokes.Clear(); s_pending.Clear();
-			s_defer = 0; s_pendingLevel = null; s_output.Clear();
+			s_defer = 0; s_pendingLevel = null; s_output.Clear(); s_seen.Clear();
 			Time.Reset(); Input.Reset(); PlayerPrefs.Reload(); Resources.Reset(); Application.s_loadedLevel = "";
 		}
 

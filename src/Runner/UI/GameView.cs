@@ -224,6 +224,9 @@ public class GameView : View<GameViewModel> {
 		m_model.context.OnBossDamage -= ShowBossDamage;
 	}
 
+	void OnPushPause() { m_model.Pause(); }
+	void OnPushAttack() { m_model.Attack(); }
+
 	void Start() {
 		m_upSignal.enabled = false;
 		m_counterView.Disable();

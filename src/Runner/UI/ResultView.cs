@@ -29,5 +29,8 @@ public class ResultView : View<ResultViewModel> {
 
 	protected override void DismissImpl() {
 	}
+
+	void OnPushRetry() { model.Retry(); }
+	void OnPushStageSelect() { model.StageSelect(); }
 }
 } // namespace

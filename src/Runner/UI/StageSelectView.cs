@@ -20,5 +20,10 @@ public class StageSelectView : View<StageSelectViewModel> {
 
 	protected override void DismissImpl() {
 	}
+
+	void OnPushStage1() { model.Select(0); }
+	void OnPushStage2() { model.Select(1); }
+	void OnPushStage3() { model.Select(2); }
+	void OnPushBack() { model.Back(); }
 }
 } // namespace
