@@ -30,7 +30,13 @@ namespace UnityEngine
 		public static List<string> Output { get { return s_output; } }
 		public static event Action<string> Printed;
 		public static string PrefsFolder = Environment.GetEnvironmentVariable("GAME_PREFS_DIR");
-		public static SystemLanguage Language = SystemLanguage.English;
+		public static SystemLanguage Language = Setting("GAME_LANGUAGE", SystemLanguage.English);
+
+		static SystemLanguage Setting(string name, SystemLanguage fallback)
+		{
+			SystemLanguage value;
+			return Enum.TryParse(Environment.GetEnvironmentVariable(name), out value) ? value : fallback;
+		}
 		internal static bool BuildingAsset;
 
 		static readonly HashSet<string> s_seen = new HashSet<string>();

@@ -203,9 +203,11 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
+			// An inactive object receives no messages.
 			bool received = false;
-			foreach (Component c in m_components.ToArray())
-				if (!c.m_destroyed && c is MonoBehaviour && Engine.CallMessage(c, methodName, value)) received = true;
+			if (activeInHierarchy)
+				foreach (Component c in m_components.ToArray())
+					if (!c.m_destroyed && c is MonoBehaviour && Engine.CallMessage(c, methodName, value)) received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
