@@ -151,6 +151,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALaneRunsFromItsStartToItsEndAtEvenDistances()
+		{
+			Play.Install("DISABLE");
+			var go = new GameObject("Lane");
+			Scenes.Child(go, "Start");
+			var end = Scenes.Child(go, "End").transform;
+			end.localPosition = new Vector3(20, 0, 20);
+			end.localRotation = Quaternion.AngleAxis(90, Vector3.up);
+			var lane = go.AddComponent<Lane>();
+			lane.RebuildPoint();
+
+			Assert.Equal(Vector3.zero, lane.GetPointAtTime(0));
+			Assert.Equal(new Vector3(20, 0, 20), lane.GetPointAtTime(1));
+			float length = lane.GetTotalLength();
+			Assert.InRange(length, 28.3f, 40);
+			// Equal steps of time cover equal stretches of the curve.
+			for (int i = 0; i < 10; i++)
+				Assert.Equal(length / 10, (lane.GetPointAtTime((i + 1) / 10f) - lane.GetPointAtTime(i / 10f)).magnitude, 0);
+			Assert.Equal(length / 2, lane.GetDistanceAtTime(0.5f), 1);
+			Assert.Equal(Vector3.forward, lane.GetRotationAtTime(0) * Vector3.forward);
+			Assert.Equal(Vector3.right, lane.GetRotationAtTime(1) * Vector3.forward);
+		}
+
+		[Fact]
 		public void SwipesAreClassifiedByDirectionAndSpeed()
 		{
 			Setup();

@@ -57,6 +57,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ScoreRowsFollowTheMissionType()
+		{
+			Play.Install("DISABLE");
+			Finish(new Result { stage = StageMaster.Get("BATTLE_ROAD"), time = 10, trickScore = 40, coins = 3 }, false);
+			Play.Do("wait 4");
+			var boss = Object.FindObjectOfType<UIResultClear>();
+			Assert.Equal("3000", Label(boss, "TotalScore"));
+			Assert.False(boss.transform.Find("TrickPointCaption").GetComponent<UIWidget>().enabled);
+			Assert.False(boss.transform.Find("CoinCaption").GetComponent<UIWidget>().enabled);
+			Assert.Equal(0, CustomSaveData.save_field.unlockIndex);
+
+			Finish(new Result { stage = StageMaster.Get("TRICK_ROAD"), time = 10, trickScore = 100, coins = 3 }, false);
+			Play.Do("wait 6");
+			var trick = Object.FindObjectsOfType<UIResultClear>().Last();
+			Assert.Equal("165", Label(trick, "TotalScore"));
+			Assert.Equal("STAGE FAILED", Label(trick, "StageClear"));
+			Assert.Equal(0, CustomSaveData.save_field.highScore[1]);
+			Play.NoErrors();
+		}
+
+		[Fact]
 		public void ADeathShowsTheGameOverHeaderForTimeUpOrDefeat()
 		{
 			Play.Install("DISABLE");
@@ -78,6 +99,13 @@ namespace Game.Tests
 			var screen = Object.FindObjectOfType<UIResultClear>();
 			screen.SendMessage("OnPushReturnTitle");
 			Assert.True(App.UI.RegisterRanking.gameObject.activeSelf);
+
+			// The privacy policy opens from the dialog and closes back to it.
+			Play.Do("send " + Register + "OnPushPrivacyPlicy");
+			Assert.Contains(Play.WebViews, w => w.Url.StartsWith(Property.ApiUrl + "privacy?lang=en"));
+			Play.Do("send \"Panel PrivacyPolicy/CloseButtonMessage\" OnClick");
+			Assert.False(App.UI.PrivacyPolicy.gameObject.activeSelf);
+			Assert.DoesNotContain(Play.WebViews, w => w.Url.Contains("privacy"));
 
 			Play.Do("type " + Register + "Ab 12");
 			Play.Do("send " + Register + "OnPushOKButton");
