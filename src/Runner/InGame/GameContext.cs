@@ -125,7 +125,7 @@ namespace Runner.InGame
         }
 
         /// <summary>
-        /// A Time mission clears only when the frozen time is strictly under the parameter; a Trick
+        /// A ClearStage (time attack) mission clears only when the frozen time is strictly under the parameter; a Trick
         /// mission needs a score strictly above it. Other types clear on reaching the goal.
         /// </summary>
         public bool cleared
