@@ -37,42 +37,38 @@ public class UIRetryMenuBase : UIController
 		info.button.functionName = info.functionName;
 	}
 
-	// タイトルへ.
-	protected virtual void OnPushReturnTitle()
+	/// <summary>
+	/// Leaves the menu behind a fade: start_message (when given) before it, complete_message once
+	/// faded out, then next, then the fade back in.
+	/// </summary>
+	private void LeaveWithFade( string start_message, string complete_message, System.Action next )
 	{
 		OnButtonPush( delegate() {
-			App.GameControl.SendMessage( "OnRequestTitleFadeStart" );
+			if( start_message != null ) App.GameControl.SendMessage( start_message );
 			App.UI.FadeOut( delegate() {
 				Close();
-				App.GameControl.SendMessage( "OnCompleteTitleFadeOut" );
-				App.State.Change( ApplicationManager.STATE.MENU );
+				App.GameControl.SendMessage( complete_message );
+				if( next != null ) next();
 				App.UI.FadeIn( null );
 			} );
 		} );
+	}
+
+	// タイトルへ.
+	protected virtual void OnPushReturnTitle()
+	{
+		LeaveWithFade( "OnRequestTitleFadeStart", "OnCompleteTitleFadeOut", delegate() { App.State.Change( ApplicationManager.STATE.MENU ); } );
 	}
 
 	// ステージ選択へ.
 	protected virtual void OnPushStageSelect()
 	{
-		OnButtonPush( delegate() {
-			App.UI.FadeOut( delegate() {
-				Close();
-				App.GameControl.SendMessage( "OnCompleteStageSelectFadeOut" );
-				App.UI.FadeIn( null );
-			} );
-		} );
+		LeaveWithFade( null, "OnCompleteStageSelectFadeOut", null );
 	}
 
 	// リトライ.
 	protected virtual void OnPushRetry()
 	{
-		OnButtonPush( delegate() {
-			App.GameControl.SendMessage( "OnRequestRetryFadeStart" );
-			App.UI.FadeOut( delegate() {
-				Close();
-				App.GameControl.SendMessage( "OnCompleteRetryFadeOut" );
-				App.UI.FadeIn( null );
-			} );
-		} );
+		LeaveWithFade( "OnRequestRetryFadeStart", "OnCompleteRetryFadeOut", null );
 	}
 }
