@@ -67,19 +67,22 @@ namespace UnityEngine
 		/// <summary>Builds a scene now, as the player does for its first one.</summary>
 		public static void LoadScene(string name, bool additive)
 		{
-			Action build;
-			if (!s_scenes.TryGetValue(name, out build))
-			{
-				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-				return;
-			}
+			if (!Registered(name)) return;
 			if (!additive)
 			{
 				foreach (GameObject go in s_objects.ToArray())
 					if (!go.m_destroyed && go.transform.parent == null && !go.m_dontDestroyOnLoad) DestroyNow(go);
 				Application.s_loadedLevel = name;
 			}
-			Defer(build);
+			Defer(s_scenes[name]);
+		}
+
+		// An unknown level prints Unity's error.
+		static bool Registered(string name)
+		{
+			if (s_scenes.ContainsKey(name)) return true;
+			Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
+			return false;
 		}
 
 		/// <summary>Runs build with every Awake/OnEnable held back until it ends, as a scene loads.</summary>
@@ -213,11 +216,7 @@ namespace UnityEngine
 
 		internal static void RequestLevel(string name, bool additive)
 		{
-			if (!s_scenes.ContainsKey(name))
-			{
-				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-				return;
-			}
+			if (!Registered(name)) return;
 			s_pendingLevel = name;
 			s_pendingAdditive = additive;
 		}
