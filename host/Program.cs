@@ -1,7 +1,7 @@
 // The start program: plays Unity's part. It starts the game's server stand-in (unless
 // GAME_API_URL names one), points Property.ApiUrl at it, loads NewMain and runs frames, reading
 // one typed command a line: wait SECONDS, send OBJECT METHOD [ARG], type OBJECT TEXT, key NAME,
-// show, quit.
+// swipe up|down|left|right, show, quit.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -85,6 +85,13 @@ public static class Program
 		case "key":
 			Input.QueueKey((KeyCode)Enum.Parse(typeof(KeyCode), p[1], true));
 			Engine.Step();
+			break;
+		case "swipe":
+			Vector2 to = p.Length < 2 ? Vector2.zero : p[1] == "up" ? Vector2.up : p[1] == "down" ? -Vector2.up : p[1] == "left" ? -Vector2.right : p[1] == "right" ? Vector2.right : Vector2.zero;
+			if (to == Vector2.zero) { Console.WriteLine("swipe up|down|left|right"); break; }
+			Vector2 from = new Vector2(Screen.width, Screen.height) * 0.5f;
+			Input.QueueSwipe(from, from + to * 100, 0.1f);
+			Engine.Run(2 * Engine.FrameStep);
 			break;
 		case "show":
 			Console.Write(Show());

@@ -99,6 +99,16 @@ namespace UnityEngine
 			}
 		}
 
+		static readonly Dictionary<string, Action<GameObject>> s_prefabs = new Dictionary<string, Action<GameObject>>();
+
+		/// <summary>What the prefab at a Resources path holds, for Resources.Load to build.</summary>
+		public static void RegisterPrefab(string path, Action<GameObject> build) { s_prefabs[path] = build; }
+		internal static Action<GameObject> PrefabContent(string path)
+		{
+			Action<GameObject> build;
+			return s_prefabs.TryGetValue(path, out build) ? build : null;
+		}
+
 		/// <summary>Builds a prefab: an asset that lives outside the world until instantiated.</summary>
 		public static GameObject Prefab(string name, Action<GameObject> build)
 		{
@@ -319,7 +329,7 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Gives every null serialized Component or GameObject field (and null array element) of c
-		/// a blank child carrying that type, as a scene would have wired it.
+		/// a blank child carrying that type, as a scene would have wired it; a null array is empty.
 		/// </summary>
 		public static void Wire(Component c) { Wire(c, 3); }
 
@@ -329,10 +339,10 @@ namespace UnityEngine
 			foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
 			{
 				Type ft = f.FieldType;
+				if (ft.IsArray && f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
 				if (ft.IsArray && Wirable(ft.GetElementType()))
 				{
 					Array a = (Array)f.GetValue(c);
-					if (a == null) continue;
 					for (int i = 0; i < a.Length; i++)
 						if ((Object)a.GetValue(i) == null) a.SetValue(Blank(c, f.Name + i, ft.GetElementType(), depth), i);
 				}

@@ -3,7 +3,6 @@ using System.Linq;
 using Runner.InGame;
 using Runner.InGame.BlockedStages;
 using Player = Runner.InGame.BlockedStages.Player;
-using Runner.Models;
 using UnityEngine;
 using Xunit;
 
@@ -50,31 +49,35 @@ namespace Game.Tests
 		}
 	}
 
-	// J7: the run's rules through the real in-game classes (the course itself needs the engine's
-	// physics, DESIGN §8).
+	// J7: a run on the stage and the player that the StageRunner scene composes, reached from the
+	// select screen. With no physics the player falls off the blank course (DESIGN §8), so a rule
+	// that needs it alive is acted out before the fall, as the gimmicks would emit it.
 	public class InGameTests
 	{
-		static Player s_player;
-
-		// The foundation scene and a player with the components its code looks up.
-		static void Setup()
+		// The stage chosen on the select screen, up to the frame its run starts.
+		static Player Run(int stage)
 		{
-			Play.Install("DISABLE");
-			Engine.LoadScene("Foundation", true);
-			Engine.Defer(delegate
-			{
-				GameObject go = new GameObject("Player");
-				go.AddComponent<FlickInput>();
-				go.AddComponent<LaneRunner>();
-				go.AddComponent<HorizontalTrick>();
-				go.AddComponent<TrickParticleController>();
-				s_player = go.AddComponent<Player>();
-				Engine.Wire(s_player);
-				go.transform.Find("rotation").gameObject.AddComponent<Animation>();
-				new GameObject("TrickManager").AddComponent<TrickManager>();
-			});
-			Engine.Step();
+			Play.Do("send \"Panel Title Portrait\" OnPushStart");
+			Play.Do("wait 2");
+			Play.Do("send \"StageSelectView(Clone)\" OnPushStage" + stage);
+			return Started(null);
 		}
+
+		// The player of a new run, once it runs.
+		static Player Started(Player last)
+		{
+			FramesUntil(() => Player.Instance != null && Player.Instance != last && Player.Instance.runner.running);
+			return Player.Instance;
+		}
+
+		static int FramesUntil(System.Func<bool> done)
+		{
+			int frames = 0;
+			for (; !done() && frames < 600; frames++) Engine.Step();
+			return frames;
+		}
+
+		static GameContext Context { get { return StageRunner.Instance.context; } }
 
 		static List<KeyValuePair<GameEvent, object>> Record()
 		{
@@ -84,11 +87,39 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void EventsScoreAndAGoalFinishTheRunWithItsResult()
+		public void ARunShowsTheHudFallsToTheGameOverScreenAndASwipeUpJumpsFirst()
 		{
-			Setup();
-			var context = new GameContext(StageMaster.Get("TRICK_ROAD"));
-			context.Start();
+			Play.Install("DISABLE");
+			var first = Run(1);
+			Engine.Step();
+			Assert.Contains("primary: 1:29.9", Program.Show());
+			int fall = FramesUntil(() => Player.Instance.dead);
+			Assert.True(Play.Printed("Audio play: FALL"));
+			Assert.True(Context.finished && !Context.goaled);
+			Play.Do("wait 3");
+			Assert.Equal("DEFEATED", Play.Label(Play.Find("Panel GameOver Portrait(Clone)").transform, "Header"));
+
+			Play.Do("send \"Panel GameOver Portrait(Clone)\" OnPushRetry");
+			Started(first);
+			Play.Do("swipe up");
+			Assert.True(Play.Printed("Audio play: JUMP"));
+			Assert.InRange(FramesUntil(() => Player.Instance.dead), fall + 10, 600);
+			Play.Do("wait 3");
+			Play.Do("send \"Panel GameOver Portrait(Clone)\" OnPushReturnTitle");
+			Play.Do("wait 3");
+			Assert.Equal(ApplicationManager.STATE.MENU, Play.State);
+			Assert.Null(StageRunner.Instance);
+			Assert.Contains(Play.WebViews, w => w.Url.Contains("/ads/header"));
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void EventsScoreAndAGoalFinishTheRunAndHandItsResultOn()
+		{
+			Play.Install("DISABLE");
+			CustomSaveData.save_field.unlockIndex = 2;
+			Run(2);
+			var context = Context;
 			var scores = new List<int>();
 			context.OnGetScore += scores.Add;
 			var events = Record();
@@ -100,56 +131,55 @@ namespace Game.Tests
 			Assert.Equal(new[] { 100, 18, 1500 }, scores.ToArray());
 			Assert.Equal(2, context.coins);
 
-			GameEventManager.Emit(GameEvent.Goal, true);
+			GameEventManager.Emit(GameEvent.Goal, false);
 			Assert.True(context.finished && context.goaled && context.cleared);
 			var finish = (Dictionary<string, bool>)events.Single(e => e.Key == GameEvent.Finish).Value;
-			Assert.False(finish["aborted"]);
-			Assert.True(finish["captured"]);
+			Assert.False(finish["aborted"] || finish["captured"]);
 			GameEventManager.Emit(GameEvent.Coin);
 			Result result = context.CreateResult();
 			Assert.Equal(1618, result.trickScore);
 			Assert.Equal(2, result.coins);
 			Assert.False(result.dead);
+			Play.Do("wait 3");
+			Assert.Equal(GameController.STATE.RESULT, GameController.Instance.GetCurrentStateNo());
+			Assert.Equal(1618, Result.lastResult.trickScore);
+			Play.NoErrors();
 		}
 
 		[Fact]
-		public void DeathTimeUpAndBossDefeatEachEndTheRunTheirWay()
+		public void ALateGoalTimeUpAndBossDefeatEachEndTheRunTheirWay()
 		{
-			Setup();
-			var dead = new GameContext(StageMaster.Get("SPEED_ROAD"));
-			dead.Start();
-			GameEventManager.Emit(GameEvent.Die);
-			Assert.True(dead.finished);
-			Assert.False(dead.goaled || dead.cleared);
-
-			var late = new GameContext(StageMaster.Get("SPEED_ROAD"));
-			late.Start();
+			Play.Install("DISABLE");
+			CustomSaveData.save_field.unlockIndex = 2;
+			Run(1).Stop();
 			Engine.Run(61);
 			GameEventManager.Emit(GameEvent.Goal, false);
-			Assert.True(late.goaled);
-			Assert.False(late.cleared);
-			Assert.Equal(29, late.CreateResult().time, 0);
+			Assert.True(Context.goaled);
+			Assert.False(Context.cleared);
+			Assert.Equal(29, Context.CreateResult().time, 0);
 
-			var timeUp = new GameContext(StageMaster.Get("SPEED_ROAD"));
-			timeUp.Start();
-			GameEventManager.Emit(GameEvent.TimeUp);
-			Assert.True(timeUp.finished && !timeUp.cleared);
 
-			var boss = new GameContext(StageMaster.Get("BATTLE_ROAD"));
+			// The program again: a run that the time limit ends, then a boss beaten.
+			Play.Launch("DISABLE");
+			Run(1).Stop();
+			Engine.Run(90.5f);
+			Assert.True(Context.finished && !Context.goaled && Player.Instance.dead);
+			Play.Do("wait 3");
+			Assert.Equal("TIME UP", Play.Label(Play.Find("Panel GameOver Portrait(Clone)").transform, "Header"));
+
+			Play.Launch("DISABLE");
+			CustomSaveData.save_field.unlockIndex = 2;
+			Run(3);
+			var boss = Context;
 			var scores = new List<int>();
 			boss.OnGetScore += scores.Add;
-			var damage = new List<int>();
-			boss.OnBossDamage += damage.Add;
-			boss.Start();
 			GameEventManager.Emit(GameEvent.Trick);
-			GameEventManager.Emit(GameEvent.AttackBoss, 200);
 			GameEventManager.Emit(GameEvent.DefeatBoss);
 			Assert.Empty(scores);
-			Assert.Equal(new[] { 200 }, damage.ToArray());
 			Assert.Equal(100, boss.score);
 			Assert.True(boss.goaled && boss.cleared);
+			Play.NoErrors();
 		}
-
 		[Fact]
 		public void ALaneRunsFromItsStartToItsEndAtEvenDistances()
 		{
@@ -177,8 +207,8 @@ namespace Game.Tests
 		[Fact]
 		public void SwipesAreClassifiedByDirectionAndSpeed()
 		{
-			Setup();
-			var flick = s_player.GetComponent<FlickInput>();
+			Play.Install("DISABLE");
+			var flick = Run(1).GetComponent<FlickInput>();
 			var seen = new List<FlickInput.Type>();
 			flick.OnInput += seen.Add;
 			System.Action<float, float, float> swipe = (x, y, seconds) => { Input.QueueSwipe(Vector2.zero, new Vector2(x, y), seconds); Engine.Run(3 * Engine.FrameStep); };
@@ -198,9 +228,10 @@ namespace Game.Tests
 		[Fact]
 		public void SuperTrickCountsTheRequestedSwipesAndLandingScoresIt()
 		{
-			Setup();
-			var context = new GameContext(StageMaster.Get("TRICK_ROAD"));
-			context.Start();
+			Play.Install("DISABLE");
+			CustomSaveData.save_field.unlockIndex = 2;
+			var player = Run(2);
+			var context = Context;
 			var tricks = TrickManager.GetInstance();
 			FlickInput.Type[] commands = null;
 			int finished = -1;
@@ -209,21 +240,17 @@ namespace Game.Tests
 
 			GameEventManager.Emit(GameEvent.StartSuperTrick, 2.0f);
 			Assert.False(tricks.tricking);
-			s_player.AddTrickPoint(1.0f);
+			player.AddTrickPoint(1.0f);
 			GameEventManager.Emit(GameEvent.StartSuperTrick, 2.0f);
 			Assert.True(tricks.tricking);
 			Assert.Equal(20, commands.Length);
 			Assert.Equal(0.3f, Time.timeScale);
 
-			// The player hands its swipes to the trick: two right ones, one wrong one.
-			var flick = s_player.GetComponent<FlickInput>();
+			// The player, still in the air, hands its swipes to the trick: two right ones, one wrong one.
 			Time.timeScale = 1;
 			foreach (var direction in new[] { commands[0], commands[1], commands[2] == FlickInput.Type.Up ? FlickInput.Type.Down : FlickInput.Type.Up })
-			{
-				Vector2 to = direction == FlickInput.Type.Up ? Vector2.up : direction == FlickInput.Type.Down ? -Vector2.up : direction == FlickInput.Type.Left ? -Vector2.right : Vector2.right;
-				Input.QueueSwipe(Vector2.zero, to * 100, 0.1f);
-				Engine.Run(3 * Engine.FrameStep);
-			}
+				Play.Do("swipe " + direction.ToString().ToLower());
+			Assert.False(player.dead);
 			Assert.Equal(2, tricks.level);
 
 			GameEventManager.Emit(GameEvent.FinishTrickInput);

@@ -173,20 +173,22 @@ namespace Game.Tests
 			Assert.False(GameController.Pause);
 			Play.NoErrors();
 
-			// Retry needs a stage: it loads up to its course, and pausing is allowed a second
-			// after it appears.
+			// Escape pauses a run a second after it appears: two jumps keep the player above the
+			// blank course until then.
 			Play.Do("send \"Panel Title Portrait\" OnPushStart");
 			Play.Do("wait 2");
 			Play.Do("send \"StageSelectView(Clone)\" OnPushStage1");
-			Play.Do("wait 2.5");
+			foreach (string line in new[] { "wait 1.05", "swipe up", "wait 0.6", "swipe up", "wait 0.4", "key Escape", "wait 0.1" }) Play.Do(line);
 			var runner = StageRunner.Instance;
-			Play.Do("send StageSelectScene Pause");
+			Assert.False(runner.context.finished);
+			Assert.True(App.UI.PauseMenu.gameObject.activeSelf);
 			Play.Do("send \"Panel Pause Menu Portrait/Button Retry\" OnClick");
 			Play.Do("wait 0.5");
 			Assert.Equal(1, Time.timeScale);
 			Assert.False(runner);
 			Assert.True(App.UI.Loading.gameObject.activeSelf);
 			Assert.Equal(GameController.STATE.INIT, GameController.Instance.GetCurrentStateNo());
+			Play.NoErrors();
 		}
 	}
 }
