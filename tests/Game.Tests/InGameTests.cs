@@ -3,6 +3,7 @@ using System.Linq;
 using Runner.InGame;
 using Runner.InGame.BlockedStages;
 using Player = Runner.InGame.BlockedStages.Player;
+using Runner.Models;
 using UnityEngine;
 using Xunit;
 
