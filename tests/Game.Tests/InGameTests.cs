@@ -151,14 +151,12 @@ namespace Game.Tests
 		public void ALateGoalTimeUpAndBossDefeatEachEndTheRunTheirWay()
 		{
 			Play.Install("DISABLE");
-			CustomSaveData.save_field.unlockIndex = 2;
 			Run(1).Stop();
 			Engine.Run(61);
 			GameEventManager.Emit(GameEvent.Goal, false);
 			Assert.True(Context.goaled);
 			Assert.False(Context.cleared);
 			Assert.Equal(29, Context.CreateResult().time, 0);
-
 
 			// The program again: a run that the time limit ends, then a boss beaten.
 			Play.Launch("DISABLE");
@@ -181,6 +179,7 @@ namespace Game.Tests
 			Assert.True(boss.goaled && boss.cleared);
 			Play.NoErrors();
 		}
+
 		[Fact]
 		public void ALaneRunsFromItsStartToItsEndAtEvenDistances()
 		{
