@@ -9,7 +9,6 @@ public class UIPauseMenu : UIRetryMenuBase
 	{
 		new ButtonCallbackInfo( "Button Resume", "OnPushResume" ),
 		new ButtonCallbackInfo( "Button Retry", "OnPushRetry" ),
-		new ButtonCallbackInfo( "Button StageSelect", "OnPushStageSelect" ),
 		new ButtonCallbackInfo( "Button Title", "OnPushReturnTitle" ),
 	};
 
