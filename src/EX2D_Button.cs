@@ -54,7 +54,7 @@ public class EX2D_Button : MonoBehaviour
 		}
 		
 		// Delegate が無い場合は　委託先が指定していない場合はこっちが動作する
-		if(CallBackClass != null && MethodToInvoke != null || MethodToInvoke != string.Empty)	
+		if(CallBackClass != null && MethodToInvoke != null && MethodToInvoke != string.Empty)	
         {
 			CallBackClass.SendMessage(MethodToInvoke, this, SendMessageOptions.DontRequireReceiver);
 		}

@@ -41,8 +41,8 @@ public class EX2D_GUIController : MonoBehaviour
     protected EX2D_Button mPressedButton;
 
     /// <summary>
-    /// A pressed button is scaled by 5 percent, so a scale of 1 becomes 1.05. On release the scale
-    /// is set to 1, not to its earlier value.
+    /// A pressed button is scaled by 5 percent, so a scale of 1 becomes 1.05. On release it is
+    /// scaled back to its earlier value.
     /// </summary>
     static private Vector3 mPressedScale = new Vector3(1.05f, 1.05f, 1f);
 
@@ -173,11 +173,11 @@ public class EX2D_GUIController : MonoBehaviour
             mPrevInputPosition = aInputPosition;
             OnTouchMoved();
         }
-        else if (TouchState == TouchPhase.Ended)
+        else if (TouchState == TouchPhase.Ended || TouchState == TouchPhase.Canceled)
         {
             bool state = OnTouchEnded();
             // ボタンが押された
-            if (state == true)
+            if (state == true && TouchState == TouchPhase.Ended)
             {
                 // ボタン情報を調べてコール
                 // RayをCameraから飛ばして
@@ -204,9 +204,9 @@ public class EX2D_GUIController : MonoBehaviour
             }
             if (mPressedButton)
             {
-                // The scale is set back to exactly 1, so a button with a different base scale
-                // loses it.
-                mPressedButton.gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+                // The press scale is undone, so the button keeps its placed scale.
+                Vector3 pressed = mPressedButton.gameObject.transform.localScale;
+                mPressedButton.gameObject.transform.localScale = new Vector3(pressed.x / mPressedScale.x, pressed.y / mPressedScale.y, pressed.z / mPressedScale.z);
             }
             mPressedButton = null;
         }

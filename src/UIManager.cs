@@ -330,7 +330,7 @@ public class UIManager : MonoBehaviour
 		UIFilledSprite sprite = m_FadeUI.GetComponent<UIFilledSprite>();
 		if( sprite == null ) return false;
 
-		return sprite.alpha == 255.0f;
+		return sprite.alpha == 1.0f;
 	}
 	
 	/// <summary>
@@ -530,7 +530,7 @@ public class UIManager : MonoBehaviour
 		UIResultClear retGo = panelResult.GetComponent<UIResultClear>();
 		if(retGo == null) return null;
 		
-		retGo.SetScoreAndRank( result, rank, false, false);
+		retGo.SetScoreAndRank( result, rank, isHighScore, false);
 		return retGo;
 	}
 	#endregion
@@ -636,7 +636,8 @@ public class UIManager : MonoBehaviour
 		// On a network error the state is left unchanged. Any status other than ALWAYS or DAY
 		// becomes DISABLE.
 		if( www.error == null && m_SendResponse != null ) {
-			InterstitialStateName = m_SendResponse.GetField("status").str;
+			JSONObject status = m_SendResponse.GetField("status");
+			InterstitialStateName = ( status != null ) ? status.str : null;
 			if( InterstitialStateName == "ALWAYS" ) {
 				InterstitialState = INTERSTITIAL_STATE.ALWAYS;
 			}

@@ -17,6 +17,8 @@ public class UIResultAds : MonoBehaviour
     [SerializeField] private int m_ShowCount = 3;
     private Transform m_SpriteBg;
     private Shader m_IconShader;
+    // The icons' materials and textures, released with the panel.
+    private List<Material> m_Materials = new List<Material>();
 
     /// <summary>
     /// m_requested is only set once a response arrives, so a Start that runs after a filled list
@@ -46,8 +48,9 @@ public class UIResultAds : MonoBehaviour
             m_requested = true;
             IDictionary jsonData = (IDictionary)Json.Deserialize( www.text );
         
-            // A missing "ads" key gives no icons. Each ad needs "url", "title" and "icon" strings.
-            if( jsonData[ "ads" ] != null )
+            // A body that is not JSON, or a missing "ads" key, gives no icons. Each ad needs "url",
+            // "title" and "icon" strings.
+            if( jsonData != null && jsonData[ "ads" ] != null )
             {
                 int index = 0;
                 IList ads = (IList)jsonData[ "ads" ];
@@ -75,6 +78,7 @@ public class UIResultAds : MonoBehaviour
         {
             gameObject.SetActive( false );
         }
+        www.Dispose();
     }
 
     private IEnumerator requestImage( string iconurl, string title, int index, bool isNew )
@@ -90,7 +94,10 @@ public class UIResultAds : MonoBehaviour
             // An 8x8 texture is skipped, so no button is made for that ad; its URL and title stay
             // in the lists.
             if( tex.width == 8 && tex.height == 8 )
+            {
+                www.Dispose();
                 yield break;
+            }
             
             GameObject button = Instantiate( m_LinkButtonPrefab ) as GameObject;
             Transform trans = button.transform;
@@ -104,6 +111,7 @@ public class UIResultAds : MonoBehaviour
             Material material = new Material( m_IconShader );
             material.mainTexture = tex;
             button.GetComponent<UITexture>().material = material;
+            m_Materials.Add( material );
             button.GetComponentInChildren<TextMesh>().text = title;
             
             TweenScale tweenScale = button.GetComponent<TweenScale>();
@@ -121,6 +129,15 @@ public class UIResultAds : MonoBehaviour
         }
         
         www.Dispose();   
+    }
+
+    private void OnDestroy()
+    {
+        foreach( Material material in m_Materials )
+        {
+            Destroy( material.mainTexture );
+            Destroy( material );
+        }
     }
 
 	public void OnButtonPressed(GameObject Icon) {

@@ -222,10 +222,9 @@ public class UIResultClear : UIRetryMenuBase
         {
             App.GameControl.SendMessage( "OnRequestCreateRankingSendData" );
 
-            // Sends a score only when a ranking name exists and the prepared point is not the
-            // error value. Here result is used even when null, so a null result fails when a name
-            // is set.
-            if( SaveData.SystemSaveData.CurrentRankingPoint != RankingController.ERROR_SCORE )
+            // Sends a score only when a ranking name exists, a result is given and the prepared
+            // point is not the error value.
+            if( result != null && SaveData.SystemSaveData.CurrentRankingPoint != RankingController.ERROR_SCORE )
             {
                 App.Ranking.sendData( result.stage.rankingId );
             }
@@ -391,8 +390,9 @@ public class UIResultClear : UIRetryMenuBase
             NGUITools.SetActive( m_HighScoreSprite.gameObject, false );
         }
 
-        // Other mission types skip the animation and go straight to showing the result.
-        switch( result.stage.missionType )
+        // Other mission types, and no result, skip the animation and go straight to showing the
+        // result.
+        if( result != null ) switch( result.stage.missionType )
         {
             case Models.StageMaster.MissionType.ClearStage:
                 yield return StartCoroutine( ScoreAnimationInTimeAttack( result, 1.0f ) );
@@ -408,7 +408,7 @@ public class UIResultClear : UIRetryMenuBase
         }
      
         // ステージクリア・ステージ失敗表示設定
-        m_StageClear.text = App.UI.GetGameMessage( ( result.cleared ) ? Message.Game_msg.STAGE_CLEAR : Message.Game_msg.STAGE_FAILED );
+        if( result != null ) m_StageClear.text = App.UI.GetGameMessage( ( result.cleared ) ? Message.Game_msg.STAGE_CLEAR : Message.Game_msg.STAGE_FAILED );
 
 
         // ランク表示

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: an HttpListener on 127.0.0.1 that answers the paths the game
 // asks for under Property.ApiUrl: the interstitial check (status from a setting,
-// GAME_SERVER_INTCHK, or Status), the fortune, header, pick-up and privacy pages (plain HTML),
+// GAME_SERVER_INTCHK, or Status; none when null), the fortune, header, pick-up and privacy pages (plain HTML),
 // the recommended apps with their PNG icons, and the ranking boards (scores it is sent, sorted).
 using System;
 using System.Collections.Generic;
@@ -81,7 +81,7 @@ public sealed class GameServer : IDisposable
 		int.TryParse(c.Request.QueryString["board"], out board);
 		switch (path)
 		{
-		case "ads/intchk": Json(c, new { status = Status }); return;
+		case "ads/intchk": Json(c, Status == null ? (object)new { } : new { status = Status }); return;
 		case "ads/fortune": Html(c, "Fortune"); return;
 		case "ads/header": Html(c, "News"); return;
 		case "ads/pickuplist": Html(c, "Pick-up apps"); return;

@@ -31,6 +31,10 @@ namespace Game.Tests
 
 			Play.Launch("ALWAYS", false);
 			Assert.Equal(ApplicationManager.STATE.MENU, Play.State);
+
+			// An answer without a status.
+			Play.Launch(null);
+			Assert.Equal(ApplicationManager.STATE.MENU, Play.State);
 			Play.NoErrors();
 		}
 

@@ -125,8 +125,18 @@ namespace Game.Tests
 
 			// Asked once: the next result sends at once and goes straight on.
 			Finish(Cleared(), false);
-			Object.FindObjectsOfType<UIResultClear>().Last().SendMessage("OnPushReturnTitle");
+			var next = Object.FindObjectsOfType<UIResultClear>().Last();
+			Play.Do("wait 1");
+
+			// A screen given no result, as CreateOver() makes it, sends nothing and still shows its rank.
+			int sent = Play.Server.Requests.Count(r => r.Contains("ranking/send"));
+			next.SetScoreAndRank(null, string.Empty);
+			Play.Do("wait 1");
+			Assert.Equal(sent, Play.Server.Requests.Count(r => r.Contains("ranking/send")));
+			Assert.True(next.transform.Find("Panel Rank").gameObject.activeSelf);
+			next.SendMessage("OnPushReturnTitle");
 			Assert.False(App.UI.RegisterRanking.gameObject.activeSelf);
+			Play.NoErrors();
 		}
 
 		[Fact]
@@ -140,6 +150,13 @@ namespace Game.Tests
 			Play.Do("send AdsIcon_1 OnClick");
 			Assert.True(Play.Printed("OpenURL: " + Play.Server.Url + "apps/2"));
 			Assert.True(Play.Printed("Native.TrackPageView(/result_ad/App 2)"));
+			Play.NoErrors();
+
+			// The server answers an error page: no icons, the panel hides.
+			Property.ApiUrl = Play.Server.Url + "down/";
+			Finish(Cleared(), false);
+			Play.Do("wait 1");
+			Assert.False(Object.FindObjectsOfType<UIResultClear>().Last().transform.Find("Panel Ads").gameObject.activeSelf);
 			Play.NoErrors();
 		}
 
