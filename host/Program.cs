@@ -90,7 +90,7 @@ public static class Program
 			Vector2 to = p.Length < 2 ? Vector2.zero : p[1] == "up" ? Vector2.up : p[1] == "down" ? -Vector2.up : p[1] == "left" ? -Vector2.right : p[1] == "right" ? Vector2.right : Vector2.zero;
 			if (to == Vector2.zero) { Console.WriteLine("swipe up|down|left|right"); break; }
 			Vector2 from = new Vector2(Screen.width, Screen.height) * 0.5f;
-			Input.QueueSwipe(from, from + to * 100, 0.1f);
+			Input.QueueSwipe(from, from + to * 100, Engine.FrameStep);
 			Engine.Run(2 * Engine.FrameStep);
 			break;
 		case "show":

@@ -20,8 +20,12 @@ namespace Runner
 
         void OnDestroy()
         {
-            // Removes the key even if another marker has since replaced this one under it.
-            s_markers.Remove(m_key);
+            // Removes the key only while this marker still holds it, not a later one's.
+            Marker current;
+            if (s_markers.TryGetValue(m_key, out current) && object.ReferenceEquals(current, this))
+            {
+                s_markers.Remove(m_key);
+            }
         }
 
         public static Marker Find(string key)

@@ -122,9 +122,11 @@ namespace UnityEngine
 				ok = true;
 				return copy;
 			}
-			if (t.IsSerializable && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			// A serializable class of the game's own needs no default constructor, as in Unity.
+			bool constructible = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+			if (t.IsSerializable && (constructible || t.Assembly != typeof(object).Assembly))
 			{
-				object copy = Activator.CreateInstance(t, true);
+				object copy = constructible ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
 					if (f.IsNotSerialized || f.IsInitOnly) continue;

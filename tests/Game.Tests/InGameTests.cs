@@ -145,6 +145,13 @@ namespace Game.Tests
 			Assert.Equal(GameController.STATE.RESULT, GameController.Instance.GetCurrentStateNo());
 			Assert.Equal(1618, Result.lastResult.trickScore);
 			Play.NoErrors();
+
+			// A marker that replaced another under its key outlives it.
+			var head = Runner.Marker.Find("PLAYER_HEAD");
+			var later = (GameObject)Object.Instantiate(head.gameObject);
+			Object.Destroy(head.gameObject);
+			Engine.Step();
+			Assert.Same(later.GetComponent<Runner.Marker>(), Runner.Marker.Find("PLAYER_HEAD"));
 		}
 
 		[Fact]
@@ -161,6 +168,11 @@ namespace Game.Tests
 			// The program again: a run that the time limit ends, then a boss beaten.
 			Play.Launch("DISABLE");
 			Run(1).Stop();
+			// The HUD's gauge drops back to the player's empty meter while a rise still runs.
+			var gauge = Object.FindObjectOfType<Runner.UI.TrickGauge>();
+			gauge.value = 1;
+			Engine.Run(0.6f);
+			Assert.Equal(0, gauge.GetComponentInChildren<UISlider>().sliderValue);
 			Engine.Run(90.5f);
 			Assert.True(Context.finished && !Context.goaled && Player.Instance.dead);
 			Play.Do("wait 3");
@@ -200,8 +212,23 @@ namespace Game.Tests
 			for (int i = 0; i < 10; i++)
 				Assert.Equal(length / 10, (lane.GetPointAtTime((i + 1) / 10f) - lane.GetPointAtTime(i / 10f)).magnitude, 0);
 			Assert.Equal(length / 2, lane.GetDistanceAtTime(0.5f), 1);
+			Assert.Equal(length / 10, lane.GetDistanceAtTime(0.1f), 2);
 			Assert.Equal(Vector3.forward, lane.GetRotationAtTime(0) * Vector3.forward);
 			Assert.Equal(Vector3.right, lane.GetRotationAtTime(1) * Vector3.forward);
+
+			// Baked again, the lane's colliders are restored in a copy.
+			go.AddComponent<CurvedCollider>().Bake();
+			Object.Instantiate(go);
+			Play.NoErrors();
+
+			// A runner going backwards past the start, with no lane below, carries on just behind it.
+			var runner = Scenes.Child(go, "Runner").AddComponent<LaneRunner>();
+			Scenes.Set(runner, "m_actualTransform", Scenes.Child(runner.gameObject, "Actual").transform);
+			runner.Set(lane, 0.002f, Vector3.zero);
+			runner.speed = -10;
+			runner.running = true;
+			Engine.Step();
+			Assert.InRange(runner.transform.position.z, -0.5f, 0);
 		}
 
 		[Fact]
@@ -211,7 +238,7 @@ namespace Game.Tests
 			var flick = Run(1).GetComponent<FlickInput>();
 			var seen = new List<FlickInput.Type>();
 			flick.OnInput += seen.Add;
-			System.Action<float, float, float> swipe = (x, y, seconds) => { Input.QueueSwipe(Vector2.zero, new Vector2(x, y), seconds); Engine.Run(3 * Engine.FrameStep); };
+			System.Action<float, float, float> swipe = (x, y, seconds) => { Input.QueueSwipe(Vector2.zero, new Vector2(x, y), seconds); Engine.Run(seconds + 3 * Engine.FrameStep); };
 			swipe(0, 100, 0.2f);
 			swipe(100, 100, 0.2f);
 			swipe(-100, -20, 0.2f);
@@ -256,6 +283,11 @@ namespace Game.Tests
 			GameEventManager.Emit(GameEvent.FinishTrickInput);
 			Assert.Equal(2, finished);
 			Assert.False(tricks.tricking);
+
+			// The trick's ghosts trail the falling model.
+			Engine.Run(0.1f);
+			Transform model = player.transform.Find("Actual/rotation/Animator/Model");
+			Assert.Contains(StageRunner.Instance.GetComponentsInChildren<SkinnedMeshRenderer>(), r => r.name == "Model(Clone)" && (r.transform.position - model.position).magnitude > 0.01f);
 			tricks.CompleteSuperTrick();
 			Assert.Equal(1000, context.score);
 		}

@@ -20,6 +20,19 @@ namespace Game.Tests
 			Assert.Equal(StageMaster.MissionType.Boss, stages[2].missionType);
 			Assert.True(BlockMaster.Get("Start001Volume0").isStart);
 			Assert.Equal(4, AchievementMaster.GetAll().Count());
+
+			// A block row written and read back on a phone that writes decimals with a comma.
+			var culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				string row = ((ICSVSerializable)new BlockMaster("B", "Road001Volume0", 1.5f, 20.25f, false, true, false, 2)).SerializeToCSV();
+				var back = new BlockMaster();
+				((ICSVDeserializable)back).DeserializeFromCSV(row.Split(','));
+				Assert.Equal(20.25f, back.length);
+				Assert.Equal(2, back.group);
+			}
+			finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		}
 
 		[Fact]

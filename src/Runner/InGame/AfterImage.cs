@@ -131,8 +131,6 @@ namespace Runner.InGame {
                     m_targetMaterials[j*2+k].SetColor("_Color", m_colors[i]);
                     m_targetMaterials[j*2+k].SetFloat("_Depth", i/(float)m_dups.Count);
                 }
-
-                m_dups[j].transform.position = m_target.transform.position;
             }
 
             // Stored after capture, so the next capture places the ghost where the target was on

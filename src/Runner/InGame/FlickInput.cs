@@ -47,6 +47,7 @@ namespace Runner.InGame
 		public event Action<Type> OnInput = x => {};
 		
 		Vector2 m_touchBeganPosition;
+		float m_touchBeganTime;
 		
 		bool m_flipped = false;
 		
@@ -68,11 +69,12 @@ namespace Runner.InGame
 				if (touch.phase == TouchPhase.Began)
 				{
 					m_touchBeganPosition = touch.position;
+					m_touchBeganTime = Time.realtimeSinceStartup;
 				}
 				
 				// Only quick touches of at most 0.5 s count. Vertical is checked first, so
 				// diagonals favour Up or Down.
-				if (touch.phase == TouchPhase.Ended && touch.deltaTime <= 0.5f)
+				if (touch.phase == TouchPhase.Ended && Time.realtimeSinceStartup - m_touchBeganTime <= 0.5f)
 				{
 					var delta = touch.position - m_touchBeganPosition;
 					// Normalized, so 0.5 means about 60° from the horizontal.

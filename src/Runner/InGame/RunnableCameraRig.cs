@@ -51,7 +51,7 @@ namespace Runner.InGame
 		{
 			get
 			{
-				return BlockedStages.Player.self.characterModel;
+				return GetTransformForType(FollowingType.PlayerCharacter);
 			}
 		}
 
@@ -59,7 +59,7 @@ namespace Runner.InGame
 		{
 			get
 			{
-				return BlockedStages.Player.self.runner.actualTransform;
+				return GetTransformForType(FollowingType.Player);
 			}
 		}
 		/// <summary>

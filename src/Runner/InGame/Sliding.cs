@@ -15,6 +15,8 @@ namespace Runner.InGame
 
         void OnStartSliding()
         {
+            // A new slide ends the earlier one's timer, so it lasts its full second.
+            StopAllCoroutines();
             StartCoroutine(_Sliding());
         }
 

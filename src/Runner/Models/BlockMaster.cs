@@ -38,17 +38,16 @@ namespace Runner.Models
         /// </summary>
         string ICSVSerializable.SerializeToCSV()
         {
-            return string.Format("{0},{1},{2},{3},{4},{5},{6},{7}", id, m_prefabName, m_difficulty, m_length, m_isStart, m_isGoal, m_isBoss, m_group);
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},{6},{7}", id, m_prefabName, m_difficulty, m_length, m_isStart, m_isGoal, m_isBoss, m_group);
         }
         
         void ICSVDeserializable.DeserializeFromCSV(string[] columns)
         {
             id = columns[0];
             m_prefabName = columns[1];
-            // Convert uses the current culture, so a comma decimal separator changes how these
-            // columns parse.
-            m_difficulty = System.Convert.ToSingle(columns[2]);
-            m_length = System.Convert.ToSingle(columns[3]);
+            // Read with the invariant culture, as written, whatever the device's decimal separator.
+            m_difficulty = System.Convert.ToSingle(columns[2], System.Globalization.CultureInfo.InvariantCulture);
+            m_length = System.Convert.ToSingle(columns[3], System.Globalization.CultureInfo.InvariantCulture);
             m_isStart = System.Convert.ToBoolean(columns[4]);
             m_isGoal = System.Convert.ToBoolean(columns[5]);
             m_isBoss = System.Convert.ToBoolean(columns[6]);

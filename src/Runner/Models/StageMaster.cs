@@ -53,9 +53,9 @@ namespace Runner.Models
             m_name = columns[i++];
             m_world = columns[i++];
             m_missionType = (MissionType)System.Enum.Parse(typeof(MissionType), columns[i++]);
-            m_missionParam = System.Convert.ToSingle(columns[i++]);
+            m_missionParam = System.Convert.ToSingle(columns[i++], System.Globalization.CultureInfo.InvariantCulture);
             m_blockType = (BlockType)System.Enum.Parse(typeof(BlockType), columns[i++]);
-            m_difficulty = System.Convert.ToSingle(columns[i++]);
+            m_difficulty = System.Convert.ToSingle(columns[i++], System.Globalization.CultureInfo.InvariantCulture);
             var elms = columns[i++];
 
             // For generator stages the column is JSON whose quotes were doubled by CSV escaping;

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Runner.UI
 {
 /// <summary>
-/// Subscribes to game events in Awake; the handler does nothing so far.
+/// Subscribes to game events from Awake to OnDestroy; the handler does nothing so far.
 /// </summary>
 public class GameEventVisualizer : MonoBehaviour {
 	[SerializeField]
@@ -21,6 +21,10 @@ public class GameEventVisualizer : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		GameEventManager.OnEvent += HandleEvent;
+	}
+
+	void OnDestroy () {
+		GameEventManager.OnEvent -= HandleEvent;
 	}
 
 	void HandleEvent(GameEvent evt, object param) {

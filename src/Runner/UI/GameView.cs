@@ -192,7 +192,6 @@ public class GameView : View<GameViewModel> {
 
 		model.context.OnGetScore += ShowTrickPoint;
 		model.context.OnBossDamage += ShowBossDamage;
-		// OnTutorial is not removed in DismissImpl, unlike the other context events.
 		model.context.OnTutorial += ProcessTutorial;
 
 		ShowTemporary();
@@ -205,10 +204,9 @@ public class GameView : View<GameViewModel> {
 		m_tutorialView.gameObject.SetActive(true);
 		m_tutorialTrickLabel.enabled = invoker.isTrick;
 
-		// Stopping by name only reaches coroutines started by name; the one below is started from
-		// an IEnumerator.
+		// Started by name, so a new tutorial stops the earlier one's timer.
 		StopCoroutine("CancelTutorial");
-		StartCoroutine(CancelTutorial(invoker.duration));
+		StartCoroutine("CancelTutorial", invoker.duration);
 	}
 
 	IEnumerator CancelTutorial(float duration) {
@@ -222,6 +220,7 @@ public class GameView : View<GameViewModel> {
 		trickManager.OnFinishTrick -= DismissTrickInput;
 		m_model.context.OnGetScore -= ShowTrickPoint;
 		m_model.context.OnBossDamage -= ShowBossDamage;
+		m_model.context.OnTutorial -= ProcessTutorial;
 	}
 
 	void OnPushPause() { m_model.Pause(); }

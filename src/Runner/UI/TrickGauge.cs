@@ -42,8 +42,10 @@ public class TrickGauge : MonoBehaviour {
 
 			m_value = value;
 
-			// Drops snap straight away; rises animate.
+			// Drops snap straight away, ending a rise still running; rises animate.
 			if (oldValue > m_value) {
+				StopAllCoroutines();
+				m_particle.enableEmission = false;
 				ChangeValue(m_value);
 			} else {
 				ChangeValueAnim(value);

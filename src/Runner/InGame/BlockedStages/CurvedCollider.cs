@@ -98,6 +98,9 @@ namespace Runner.InGame.BlockedStages
 				DestroyImmediate(child.gameObject);
 			}
 			
+			// A new bake replaces the old colliders, so their entries go too.
+			m_times.Clear();
+			m_lengthes.Clear();
 			var times = curvedLane.GetTimes().ToArray();
 			// One capsule per span between consecutive times; fewer than two times gives none.
 			for (int i = 1; i < times.Length; i++) {
@@ -138,9 +141,9 @@ namespace Runner.InGame.BlockedStages
 			
 			var index = m_times[capsule];
 
-			// Fraction of the capsule height converts to a time offset within the span; a collider
-			// not baked here throws on lookup.
-			var localZ = capsule.transform.InverseTransformPoint(closestPoint).z/capsule.height;
+			// Fraction of the span (the capsule height less its padding) converts to a time offset
+			// within the span; a collider not baked here throws on lookup.
+			var localZ = capsule.transform.InverseTransformPoint(closestPoint).z/(capsule.height - 2f * capsule.radius);
 			var length = localZ*m_lengthes[capsule];
 			
 			index += length;

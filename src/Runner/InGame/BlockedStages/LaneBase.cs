@@ -92,9 +92,8 @@ namespace Runner.InGame.BlockedStages
 
 		public float GetDistanceAtTime(float t)
 		{
-			// Converted time times the total length, so this assumes the convert table makes time
-			// proportional to distance.
-			return ConvertTime(t) * GetTotalLength();
+			// The convert table makes time proportional to distance, so time times the total length.
+			return t * GetTotalLength();
 		}
 		#endregion
 		public Vector3 GetPointAtTime(float t)

@@ -145,7 +145,7 @@ public class PlayerModelAnimator : MonoBehaviour
 			} else if (m_skateDir) {
 				PlayJumpAnim("leftSideLeftRoll", 0.1f);
 			} else {
-				PlayJumpAnim("rightSideRightRoll", 0.1f);
+				PlayJumpAnim("rightSideLeftRoll", 0.1f);
 			}
 		} else if (input == FlickInput.Type.Right) {
 			if (m_animation.IsPlaying("jump")) {
@@ -153,7 +153,7 @@ public class PlayerModelAnimator : MonoBehaviour
 			} else if (m_skateDir) {
 				PlayJumpAnim("leftSideRightRoll", 0.1f);
 			} else {
-				PlayJumpAnim("rightSideLeftRoll", 0.1f);
+				PlayJumpAnim("rightSideRightRoll", 0.1f);
 			}
 		} else {
 			PlayJumpAnim("jump", 0.3f);

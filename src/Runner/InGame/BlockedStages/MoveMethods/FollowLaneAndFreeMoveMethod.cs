@@ -90,10 +90,10 @@ namespace Runner.InGame.BlockedStages.MoveMethods{
 
 			if(runner.useGravity){
 
+				bool isGroundedBefore = isGrounded;
 				m_verticalPower.ApplyGravity(Time.deltaTime * RunnerConstants.Gravity);
 
 				m_offset.y += m_verticalPower.value * Time.deltaTime;
-				bool isGroundedBefore = isGrounded;
 				// Snaps to the lane only while descending and above the fall threshold; over a
 				// negative area the runner keeps sinking unless dontFall is set.
 				if(m_offset.y <= 0f && !shouldFall && m_verticalPower <= 0){

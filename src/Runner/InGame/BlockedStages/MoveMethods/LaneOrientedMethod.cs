@@ -56,7 +56,7 @@ namespace Runner.InGame.BlockedStages.MoveMethods{
 				if(ctx == null){
 					// Overshoot past the end is converted to distance so the frame's movement
 					// continues beyond the lane edge.
-					var distance = m_lane.TimeToDistance(m_position - 1f);
+					var distance = m_lane.TimeToDistance(isNegative ? -m_position : m_position - 1f);
 					var rot = m_lane.GetRotationAtTime(isNegative ? 0 : 1);
 					var dir = rot * Vector3.forward;
 					var m = new FreeMoveMethod(runner, dir.normalized * runner.speed, rot * Vector3.up);
