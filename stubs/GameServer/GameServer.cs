@@ -1,7 +1,8 @@
 // Stand-in for the game's server: an HttpListener on 127.0.0.1 that answers the paths the game
 // asks for under Property.ApiUrl: the interstitial check (status from a setting,
-// GAME_SERVER_INTCHK, or Status; none when null), the fortune, header, pick-up and privacy pages (plain HTML),
-// the recommended apps with their PNG icons, and the ranking boards (scores it is sent, sorted).
+// GAME_SERVER_INTCHK, or Status; none when null), the fortune, header, pick-up and privacy
+// pages (plain HTML), the recommended apps with their PNG icons, and the ranking boards (scores
+// it is sent, sorted).
 using System;
 using System.Collections.Generic;
 using System.IO;
