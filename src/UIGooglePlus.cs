@@ -6,7 +6,7 @@ using UnityEngine;
 public class UIGooglePlus : UIController 
 {
 	// リザルトモード.
-	private bool m_ResultMdoe = false;
+	private bool m_ResultMode = false;
 
 	// 接続しているか.
 	private bool m_Connected = false;
@@ -81,7 +81,7 @@ public class UIGooglePlus : UIController
 		// Does nothing unless a session is connected.
 		if(Native.isConnectedGooglePlus() == false) return;
 		Native.SNSTrackPageView("/google");
-		if( m_ResultMdoe == true)
+		if( m_ResultMode == true)
 		{
 			// The message is built through SendMessage, which runs right away, so
 			// GooglePlusMessage holds it before the post below reads it.
@@ -131,7 +131,7 @@ public class UIGooglePlus : UIController
 		NGUITools.SetActive( m_SignInButton, false );
 		NGUITools.SetActive( m_ShareButton, m_Connected);
 
-		if(m_ResultMdoe == false)
+		if(m_ResultMode == false)
 		{
 			NGUITools.SetActive( m_SignOutButton, m_Connected);
 			NGUITools.SetActive( m_DisconnectButton, m_Connected);
@@ -153,5 +153,5 @@ public class UIGooglePlus : UIController
 	}
 
 	// アクセッサー
-	public bool ResultMode { set { m_ResultMdoe = value; } }
+	public bool ResultMode { set { m_ResultMode = value; } }
 }

@@ -90,14 +90,14 @@ public class UIManager : MonoBehaviour
 		// interstitialチェック
 		StartCoroutine(getInterstitial(Property.ApiUrl + "ads/intchk?lang=" + ApplicationManager.CurrentLangQuery + "&app=" + Property.BundleIdentifier + "&window=" + display_mode + "&market=" + GameControllerBase.MarketName()));
 
-		string diplay_mode = " Portrait";
+		string name_suffix = " Portrait";
 		if( App.GameControl.LandscapeMode == true){
-			diplay_mode = " Landscape";
+			name_suffix = " Landscape";
 		}
 
 		// Both orientation copies run Start. The copy whose name lacks the current orientation
 		// disables itself and never reaches the state change below.
-		if( name.Contains( diplay_mode ) == false) 
+		if( name.Contains( name_suffix ) == false) 
 		{
 			// 違う向きならも使われないように消す.
 			NGUITools.SetActive( this.gameObject, false);
@@ -128,15 +128,15 @@ public class UIManager : MonoBehaviour
 			m_GameMessageData = LoadMessageData( "Message/Game" );
 
 			// ユーザーインターフェイスを取得
-			m_MenuUI = GetUIController<UIMenu>( "Anchor Center/Panel Title" + diplay_mode );
-			m_GameUI = GetUIController<UIController>( "Anchor Center/Panel Game" + diplay_mode );
-			m_RankingUI = GetUIController<UIRanking>( "Anchor Center/Panel Ranking" + diplay_mode );
+			m_MenuUI = GetUIController<UIMenu>( "Anchor Center/Panel Title" + name_suffix );
+			m_GameUI = GetUIController<UIController>( "Anchor Center/Panel Game" + name_suffix );
+			m_RankingUI = GetUIController<UIRanking>( "Anchor Center/Panel Ranking" + name_suffix );
 			// Panels without the orientation suffix exist once and are shared by both layouts.
 			m_HowToUI = GetUIController<UIHowTo>( "Anchor Center/Panel HowTo" );
-			m_PauseMenu = GetUIController<UIPauseMenu>( "Anchor Center/Panel Pause Menu" + diplay_mode );
+			m_PauseMenu = GetUIController<UIPauseMenu>( "Anchor Center/Panel Pause Menu" + name_suffix );
 			m_GameOver = GetUIController<UIGameOver>( "Anchor Center/Panel GameOver" );
-			m_RegisterRanking = GetUIController<UIRegisterRanking>( "Anchor Center/Panel Register Ranking" +diplay_mode);
-			m_FortuneTelling = GetUIController<UIFortuneTelling>( "Anchor Center/Panel FortuneTelling" + diplay_mode );
+			m_RegisterRanking = GetUIController<UIRegisterRanking>( "Anchor Center/Panel Register Ranking" +name_suffix);
+			m_FortuneTelling = GetUIController<UIFortuneTelling>( "Anchor Center/Panel FortuneTelling" + name_suffix );
 			m_RecommendApp = GetUIController<UIRecommendApp>( "Anchor Center/Panel RecommendApp" );
 			m_GooglePlus = GetUIController<UIGooglePlus>( "Anchor Center/Panel GooglePlus" );
 			m_SNSMenu = GetUIController<UISNS>( "Anchor Center/Panel SNS" );
