@@ -85,8 +85,6 @@ public class UIResultClear : UIRetryMenuBase
         // always starts from the same layout.
         SavePoints();
 
-        var parentTransform = transform;
-
         // ボタンコールバック設定
         for( int i = 0; i < m_ButtonInfo.GetLength( 0 );i++ )
         {
@@ -94,10 +92,10 @@ public class UIResultClear : UIRetryMenuBase
         }
 
         // ランクオブジェクト探索
-        Transform obj_find = parentTransform.FindChild( "Panel Rank" );
+        Transform obj_find = transform.FindChild( "Panel Rank" );
         if( obj_find != null )
         {
-            m_PanelRank = obj_find.gameObject.gameObject;
+            m_PanelRank = obj_find.gameObject;
             if( m_PanelRank != null )
             {
                 // ランクラベル取得
@@ -110,7 +108,7 @@ public class UIResultClear : UIRetryMenuBase
         }
 
         // スコアラベル
-        obj_find = parentTransform.FindChild( "Panel Middle/Label Score" );
+        obj_find = transform.FindChild( "Panel Middle/Label Score" );
         if( obj_find != null )
         {
             m_ScoreLabel = obj_find.gameObject.GetComponent<UILabel>();
@@ -127,7 +125,7 @@ public class UIResultClear : UIRetryMenuBase
             );
 
         // スタースプライト情報
-        obj_find = parentTransform.FindChild( "Panel Star" );
+        obj_find = transform.FindChild( "Panel Star" );
         if( obj_find != null )
         {
             m_PanelStar = obj_find.gameObject;
