@@ -70,7 +70,7 @@ namespace Runner.InGame {
             if (target.GetComponent<SkinnedMeshRenderer> () != null)
 				target.GetComponent<SkinnedMeshRenderer>().BakeMesh(m_mesh);
             else
-                m_mesh = (target.GetComponent<MeshFilter>() as MeshFilter).sharedMesh;
+                m_mesh = target.GetComponent<MeshFilter>().sharedMesh;
             foreach (GameObject obj in m_objects) {
                 obj.GetComponent<MeshFilter>().sharedMesh = m_mesh;
             }

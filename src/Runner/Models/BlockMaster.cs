@@ -68,17 +68,16 @@ namespace Runner.Models
         public Block CreateBehaviour()
         {
             var obj = Resources.Load("Blocks/" + m_prefabName);
-            var bhv = (UnityEngine.Object.Instantiate(obj) as GameObject).GetComponent<Block>();
-            return bhv;
+            return (UnityEngine.Object.Instantiate(obj) as GameObject).GetComponent<Block>();
         }
 
         /// <summary>
-        /// Builds a master from a scene Block, narrowing its difficulty to float; the name becomes
-        /// the id.
+        /// Builds a master from a scene Block, its int difficulty as a float; the name becomes the
+        /// id.
         /// </summary>
         public static BlockMaster Create(string name, string prefabName, Block block)
         {
-            return new BlockMaster(name, prefabName, (float)block.difficulty, block.length, block.isStart, block.isGoal, block.isBoss, block.group);
+            return new BlockMaster(name, prefabName, block.difficulty, block.length, block.isStart, block.isGoal, block.isBoss, block.group);
         }
 
     }

@@ -126,8 +126,8 @@ namespace Runner.InGame.BlockedStages
 			float l = (start.position - end.position).magnitude / 4.0f * m_hardness;
 
 			Vector3 p0 = start.position;
-			Vector3 p1 = start.position + ((Component)start).transform.TransformDirection(Vector3.forward) * l;
-			Vector3 p2 = end.position + ((Component)end).transform.TransformDirection(Vector3.back) * l;
+			Vector3 p1 = start.position + start.TransformDirection(Vector3.forward) * l;
+			Vector3 p2 = end.position + end.TransformDirection(Vector3.back) * l;
 			Vector3 p3 = end.position;
 
 

@@ -71,8 +71,8 @@ namespace Runner.InGame.BlockedStages
 		GameObject Create(string name)
 		{
 			// Throws when no prefab exists under Prefabs with that name, because the null result
-			// is cast and instantiated.
-			return Instantiate((GameObject)Resources.Load("Prefabs/" + name)) as GameObject;
+			// is instantiated.
+			return Instantiate(Resources.Load("Prefabs/" + name)) as GameObject;
 		}
 	
 		protected GameObject Create()
@@ -101,14 +101,8 @@ namespace Runner.InGame.BlockedStages
 				go.GetComponent<DynamicWall>().Init(GetComponent<Anchor>());
 				return go;
 			}
-			else if(m_type == Type.HeavyWall){
-				var go = Create("HeavyWall");
-				return go;
-			}
-			else if(m_type == Type.SuperJump){
-				var go = Create("SuperJump");
-				return go;
-			}
+			else if(m_type == Type.HeavyWall)return Create("HeavyWall");
+			else if(m_type == Type.SuperJump)return Create("SuperJump");
 			// Reached for any Type value without a branch; Bake then fails in Relocate on the null
 			// object.
 			return null;
