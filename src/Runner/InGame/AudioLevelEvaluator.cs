@@ -12,7 +12,7 @@ namespace Runner.InGame {
         public override float Evaluate () {
             if (BlockedStages.Player.self) {
                 var max = 4f;
-                var level = BlockedStages.Player.self.speed - 8f;
+                var level = BlockedStages.Player.self.speed - BlockedStages.Player.baseSpeed;
                 // Speed 8 gives level 1, each 2 units above adds a layer, so speed 14 or more
                 // gives 4; below 8 it stays at 1.
                 var l = Mathf.Round(Mathf.Clamp( ((level/max)*2), 0, 3 ));

@@ -67,7 +67,7 @@ namespace Runner.InGame {
         public void SetIndex(int index) {
             // The old clips are unloaded before loading to avoid holding two sets of music in
             // memory.
-            for (int i=0; i<4; ++i) {
+            for (int i=0; i<m_sources.Count; ++i) {
                 var clip = m_sources[i].clip;
                 if (clip) {
                     Resources.UnloadAsset(clip);

@@ -109,7 +109,7 @@ namespace Runner.InGame
 
 			if(m_jump)
 			{
-				move += seg.upVector * 8.5f;
+				move += seg.upVector * RunningObject.jumpPower;
 			}
 
 			while(len < m_length)
@@ -118,7 +118,7 @@ namespace Runner.InGame
 
 				if(m_jump)
 				{
-					move += -seg.upVector * 19.5f * delta;
+					move += -seg.upVector * RunningObject.gravity * delta;
 				}
 
 				Vector3 next = current + move * delta;

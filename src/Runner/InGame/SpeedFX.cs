@@ -24,7 +24,7 @@ namespace Runner.InGame
 			d = (Mathf.Clamp(Mathf.Abs(d), 0.5f, 1f) - 0.5f) * 2;
 
 			// Emission starts at speed 8 and is full at 20.
-			var s = Mathf.Clamp((BlockedStages.Player.self.speed - 8f) / 12f, 0f, 1f);
+			var s = Mathf.Clamp((BlockedStages.Player.self.speed - BlockedStages.Player.baseSpeed) / 12f, 0f, 1f);
 
 			m_system.emissionRate = m_defaultEmission * d * s;
 		}

@@ -82,7 +82,7 @@ public class FlickInputView : MonoBehaviour {
 		for (var i = 0; i < m_transforms.Length; ++i) {
 			// Pool slot moves with m_index, so the sprite leaving slot 0 fades out while the
 			// others slide one slot down.
-			var w = m_widgets[(m_index + i) % 10];
+			var w = m_widgets[(m_index + i) % m_widgets.Length];
 			NGUITools.SetActive(w.gameObject, true);
 			if (i > 0) {
 				// Only the last slot gets a new direction and fades in; the others keep theirs.
@@ -113,7 +113,7 @@ public class FlickInputView : MonoBehaviour {
 		}
 
 		for (var i = 0; i < m_transforms.Length; ++i) {
-			var w = m_widgets[(m_index + i) % 10];
+			var w = m_widgets[(m_index + i) % m_widgets.Length];
 			SetTransform(m_transforms[i], w, true, 0);
 			w.color = ToColor(GetDirectionForIndex(i));
 			w.transform.localRotation = Quaternion.AngleAxis(ToAngle(GetDirectionForIndex(i)), Vector3.forward);
@@ -138,7 +138,7 @@ public class FlickInputView : MonoBehaviour {
 
 	IEnumerator<FlickInput.Type> GenerateDirection() {
 		// Random.Range with ints excludes the upper bound, so this gives values 1 to 4.
-		for (;;) yield return (FlickInput.Type)UnityEngine.Random.Range(1, 5);
+		for (;;) yield return (FlickInput.Type)UnityEngine.Random.Range((int)FlickInput.Type.Right, (int)FlickInput.Type.Down + 1);
 	}
 }
 } // namespace

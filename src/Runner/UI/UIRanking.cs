@@ -65,11 +65,11 @@ namespace Runner.UI
 
         void ToggleButtons(int index)
         {
-            var b = new[] { m_NormalMode, m_HardMode, m_SuperHardMode };
+            var buttons = new[] { m_NormalMode, m_HardMode, m_SuperHardMode };
             // Index order must match the mode numbers.
-            for (int i = 0; i < 3; ++i)
+            for (int i = 0; i < buttons.Length; ++i)
             {
-                b[i].SetActiveButton(i == index);
+                buttons[i].SetActiveButton(i == index);
             }
         }
     }
