@@ -120,7 +120,7 @@ namespace Runner.InGame {
 
             var dir = ((m_lastPos-m_target.transform.position).normalized);
 
-            float shift = 0.2f;;
+            float shift = 0.2f;
 
             // i is the age rank starting from the cursor, so colour and depth follow age, not
             // slot; m_colors needs at least m_dups.Count entries.

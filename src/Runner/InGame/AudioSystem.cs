@@ -135,7 +135,7 @@ namespace Runner.InGame {
             }
             // The same key is stopped before playing, so a sound never overlaps itself.
             m_soundManager.StopSE(key, 0);
-            m_soundManager.PlaySE(key, -1, 0, loop);;
+            m_soundManager.PlaySE(key, -1, 0, loop);
         }
 
         public void PlaySE( string key ) {

@@ -42,7 +42,7 @@ namespace Runner.InGame
         {
             m_stage = stage;
 
-            global::Runner.InGame.GameEventManager.OnEvent += OnEvent;
+            GameEventManager.OnEvent += OnEvent;
         }
 
         public StageMaster stage

@@ -79,11 +79,11 @@ namespace Runner.Models
                 m_useAllBlocks = false;
             }
             m_length = System.Convert.ToSingle(columns[i++]);
-            m_skyboxPath = columns[i++].ToString();
-            m_lightPath = columns[i++].ToString();
+            m_skyboxPath = columns[i++];
+            m_lightPath = columns[i++];
             // This column is read only to advance the index; its value is discarded.
             columns[i++].ToString();
-            m_hint = columns[i++].ToString();
+            m_hint = columns[i++];
             m_timeLimit = System.Convert.ToSingle(columns[i++]);
             m_bgm = System.Convert.ToInt32(columns[i++]);
             m_rankingId = System.Convert.ToInt32(columns[i++]);

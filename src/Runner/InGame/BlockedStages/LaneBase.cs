@@ -268,7 +268,6 @@ namespace Runner.InGame.BlockedStages
 		{
 			GameObject prefab = UnityEngine.Resources.Load(name) as GameObject;
 			GameObject go = Instantiate(prefab) as GameObject;
-			LaneBase lane = GetComponent<LaneBase>();
 			go.transform.parent = transform;
 			go.transform.position = GetPointAtTime(pos);
 			go.transform.rotation = GetRotationAtTime(pos);
