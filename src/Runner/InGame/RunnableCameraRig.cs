@@ -77,44 +77,44 @@ namespace Runner.InGame
 				m_positionInterp.Add(transform.position, Time.time);
 			}
 
-			List<Vector3> __points = m_pointsCalculationBuffer;
+			List<Vector3> points = m_pointsCalculationBuffer;
 
-			__points.Clear();
+			points.Clear();
 
-			int __size = s_pointCalculationSize;
-			for (int __i = 0; __i < __size; ++__i)
+			int size = s_pointCalculationSize;
+			for (int i = 0; i < size; ++i)
 			{
-				__points.Add(m_positionInterp.Get(Time.time - __i * (1f/90f)));
+				points.Add(m_positionInterp.Get(Time.time - i * (1f/90f)));
 			}
 
-			Vector3 __last = __points[__size - 1];
+			Vector3 last = points[size - 1];
 
 			// With m_positionFollow 1 the lerp weight is 0.05, giving heavy smoothing; with 0 it
 			// is 1, snapping to the newest sample.
-			float __inverseFollow = 1f - this.m_positionFollow * 0.95f;
+			float inverseFollow = 1f - this.m_positionFollow * 0.95f;
 
-			for (int __i = __size - 1; __i >= 0; --__i)
+			for (int i = size - 1; i >= 0; --i)
 			{
-				__last = Vector3.Lerp(__last, __points[__i], __inverseFollow);
+				last = Vector3.Lerp(last, points[i], inverseFollow);
 			}
 
-			transform.position = __last;
+			transform.position = last;
 		}
 
 		void UpdateRotation()
 		{
 			if (m_useRotation)
 			{
-				float __angle = Quaternion.Angle(rotationTransform.rotation, transform.rotation);
+				float angle = Quaternion.Angle(rotationTransform.rotation, transform.rotation);
 				// Skips tiny angles so that 180 / angle can't blow up.
-				if (__angle < 0.001f)
+				if (angle < 0.001f)
 				{
 					return;
 				}
 
 				// The lerp weight is 180/angle per second, so for a 90 degree gap with deltaTime
 				// 0.01 the weight is 0.02.
-				transform.rotation = Quaternion.Lerp(transform.rotation, rotationTransform.rotation, Mathf.Clamp((180f / __angle) * Time.deltaTime , 0f, 1f));
+				transform.rotation = Quaternion.Lerp(transform.rotation, rotationTransform.rotation, Mathf.Clamp((180f / angle) * Time.deltaTime , 0f, 1f));
 			}
 		}
 

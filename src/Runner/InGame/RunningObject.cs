@@ -101,9 +101,9 @@ namespace Runner.InGame
 
 		bool CheckGround()
 		{
-			RaycastHit __hit;
-			var __ray = new Ray(transform.position + Vector3.up * 2f, Vector3.down * 2.15f);
-			if (Physics.SphereCast(__ray, 0.25f, out __hit, 2.15f, 1 << LayerMask.NameToLayer("Segment")))
+			RaycastHit hit;
+			var ray = new Ray(transform.position + Vector3.up * 2f, Vector3.down * 2.15f);
+			if (Physics.SphereCast(ray, 0.25f, out hit, 2.15f, 1 << LayerMask.NameToLayer("Segment")))
 			{
 				return true;
 			}

@@ -113,11 +113,11 @@ namespace Runner.InGame
         {
             // Produces 2 * m_numSegments + 1 lanes centred on the start and end line; the default
             // of 1 gives 3.
-            for (int __i = -m_numSegments; __i < m_numSegments + 1; ++__i)
+            for (int i = -m_numSegments; i < m_numSegments + 1; ++i)
             {
                 yield return new Line(
-                    m_start.position + __i * this.GetRightVector(Vector3.zero),
-                    m_end.position + __i * this.GetRightVector(Vector3.zero)
+                    m_start.position + i * this.GetRightVector(Vector3.zero),
+                    m_end.position + i * this.GetRightVector(Vector3.zero)
                     );
             }
         }
@@ -125,9 +125,9 @@ namespace Runner.InGame
         void OnDrawGizmos()
         {
             Gizmos.color = new Color(1f, 0.5f, 0.5f, 0.5f);
-            foreach (var __line in GetLines())
+            foreach (var line in GetLines())
             {
-                Gizmos.DrawLine(__line.begin, __line.end);
+                Gizmos.DrawLine(line.begin, line.end);
             }
 
             Gizmos.matrix = Matrix4x4.identity;

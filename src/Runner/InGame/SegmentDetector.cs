@@ -100,22 +100,22 @@ namespace Runner.InGame
 
             // Cast from half a unit above the previous position so a runner resting on the surface
             // still hits it.
-            Vector3 __rotPoint = m_lastPos + Vector3.up * 0.5f;
+            Vector3 rotPoint = m_lastPos + Vector3.up * 0.5f;
 
-            Vector3 __cast = m_currentPos - __rotPoint;
-            foreach (var __hit in Physics.SphereCastAll(__rotPoint, 0.1f, __cast.normalized, __cast.magnitude, 1 << LayerMask.NameToLayer("Segment")))
+            Vector3 cast = m_currentPos - rotPoint;
+            foreach (var hit in Physics.SphereCastAll(rotPoint, 0.1f, cast.normalized, cast.magnitude, 1 << LayerMask.NameToLayer("Segment")))
             {
 				hadCollider = true;
-                Segment __seg = __hit.transform.GetComponent<SegmentCollider>().segment;
-                if (__seg != this.currentSegment)
+                Segment hitSegment = hit.transform.GetComponent<SegmentCollider>().segment;
+                if (hitSegment != this.currentSegment)
                 {
                     // The previously left segment is ignored so it isn't re-entered straight after
                     // jumping off.
-                    if (__seg != this.currentSegment && __seg != m_lastSegment ||
+                    if (hitSegment != this.currentSegment && hitSegment != m_lastSegment ||
                         (this.currentSegment == null))
                     {
-                        seg = __seg;
-                        crossPoint = __hit.point;
+                        seg = hitSegment;
+                        crossPoint = hit.point;
                         return true;
                     }
                 }

@@ -18,9 +18,9 @@ namespace Runner.InGame
         void Update()
         {
             // Rebakes the skinned mesh each frame so particles emit from the current pose.
-            ParticleSystemRenderer __renderer = particleSystem.renderer as ParticleSystemRenderer;
+            ParticleSystemRenderer particleRenderer = particleSystem.renderer as ParticleSystemRenderer;
             m_renderer.BakeMesh(m_mesh);
-            __renderer.mesh = m_mesh;
+            particleRenderer.mesh = m_mesh;
         }
     }
 }
